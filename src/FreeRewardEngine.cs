@@ -87,9 +87,9 @@ public class FreeRewardEngine : MonoBehaviour {
             numToDo++;
         }
 
-        // getMinusToDo shortens the wait by that many levels and is cleared. The result never
-        // drops below level 1.
-        numToDo -= PersonalManager.Instance.getMinusToDo;
+        // getMinusToDo (0 or below) shortens the wait by that many levels and is cleared. The
+        // result never drops below level 1.
+        numToDo += PersonalManager.Instance.getMinusToDo;
         PersonalManager.Instance.getMinusToDo = 0;
         if (numToDo < 1)
         {

@@ -101,12 +101,12 @@ internal sealed class PersonalManager {
     }
 
     /// <summary>
-    /// Checks unlock flags 30 to 34 directly, not positions in charDataNormal.
+    /// Checks the unlock flags of the five characters tagged 30 to 34, at indices 28 to 32.
     /// </summary>
     public bool AllTakoUnlocked {
         get {
             bool res = true;
-            for (int i = 30; i <= 34; ++i) {
+            for (int i = 28; i <= 32; ++i) {
                 res = res && IsUnlocked(i, false);
             }
             return res;
@@ -403,8 +403,7 @@ internal sealed class PersonalManager {
     /// </summary>
     public int TotalChar {
         get {
-            // Counts the array slots (35 + 10 = 45), not the characters defined in the tables.
-            return data.charUnlocked.Length + data.charSpesialUnlocked.Length;
+            return charDataNormal.Length + charDataSpecial.Length;
         }
     }
 
