@@ -78,12 +78,14 @@ public class GameScene {
 		karakter.playService = manager.AddComponent<PlayServiceData>();
 		karakter.ga = manager.AddComponent<GoogleAnalyticsV3>();
 		karakter.particleManager = particleManager;
-		karakter.partikelRoketKarakter = Add<ParticleSystem>("PartikelRoket");
-		karakter.partikelLaserKarakter = Add<ParticleSystem>("PartikelLaser");
-		karakter.partikelLaserKarakterGosong = Add<ParticleSystem>("PartikelGosong");
-		karakter.partikelEfekKoin = Add<ParticleSystem>("EfekKoin");
-		karakter.partikelEfekKoin2 = Add<ParticleSystem>("EfekKoin2");
-		karakter.partikelKarakterMati = new ParticleSystem[] { Add<ParticleSystem>("Mati1"), Add<ParticleSystem>("Mati2") };
+		GameObject partikel = Make("Particles");
+		karakter.partikelRoketKarakter = Add<ParticleSystem>("PartikelRoket", partikel.transform);
+		karakter.partikelLaserKarakter = Add<ParticleSystem>("PartikelLaser", partikel.transform);
+		karakter.partikelLaserKarakterGosong = Add<ParticleSystem>("PartikelGosong", partikel.transform);
+		karakter.partikelEfekKoin = Add<ParticleSystem>("EfekKoin", partikel.transform);
+		karakter.partikelEfekKoin2 = Add<ParticleSystem>("EfekKoin2", partikel.transform);
+		karakter.partikelKarakterMati = new ParticleSystem[] { Add<ParticleSystem>("Mati1", partikel.transform), Add<ParticleSystem>("Mati2", partikel.transform) };
+		partikel.SetActive(true);
 
 		Canvas canvas = Add<Canvas>("Canvas");
 		score = Add<Text>("Score", canvas.transform);

@@ -57,6 +57,8 @@ public class EngineKarakter : MonoBehaviour {
 	public bool neverTouch = true;
 
 	private float cekTime;
+	// DoDie already sets gameOver, so the fall has its own flag to run callOnDie once a run.
+	private bool sudahJatuh;
 
 	void Awake(){
 		normalTrans = transform;
@@ -155,6 +157,7 @@ public class EngineKarakter : MonoBehaviour {
 		targetY = 0;
 		listInput.Clear ();
 		gameOver = false;
+		sudahJatuh = false;
 		nKoin = 0;
 		nPita = 0;
 		totalJump = 0;
@@ -175,7 +178,8 @@ public class EngineKarakter : MonoBehaviour {
 		// Falling below -10 is the only death path that runs callOnDie, so stats and achievements
 		// are saved only once the body has fallen.
 		if (transform.position.y < -10) {
-			if (!gameOver) {
+			if (!sudahJatuh) {
+				sudahJatuh = true;
 				callOnDie ();
 				SoundManager.instance.PlaySFX (3);
 			}
