@@ -259,7 +259,7 @@ public class DisguisePage : MonoBehaviour {
 			vx-=5f*Time.deltaTime;
 			Vector3 curPos = transform.localPosition;
 
-			if (curPos.x == -15f || curPos.x == 1) {
+			if (curPos.x == batasUjung - 1 || curPos.x == 1) {
 				vx = 0f;
 			}
 			// Below 0.5 units per frame the fling ends and snapping takes over.
