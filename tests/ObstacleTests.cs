@@ -105,7 +105,8 @@ public class ObstacleTests : GameTest {
 			GameScene.Add<MeshRenderer>("default", GameScene.Make(sisi, laser.transform).transform);
 		}
 		GameObject beam = GameScene.Make("EfekLaser1", laser.transform);
-		GameScene.Make("EfekLaser2", laser.transform);
+		beam.SetActive(false);
+		GameScene.Make("EfekLaser2", laser.transform).SetActive(false);
 		GameScene.Add<ParticleSystem>("EfekBlast", laser.transform);
 		GameObject collider = GameScene.Make("Collider", laser.transform);
 		collider.SetActive(false);
@@ -123,7 +124,7 @@ public class ObstacleTests : GameTest {
 				Assert.True(laser.transform.Find("EfekBlast").GetComponent<ParticleSystem>().isPlaying);
 			}
 		}
-		Assert.InRange(peringatan, 12, 60);
+		Assert.InRange(peringatan, 12, 40);
 		Assert.InRange(tembak, 29, 31);
 		Assert.NotEqual(0, laser.transform.Find("laserKiri").localRotation.z);
 		Assert.True(laser.transform.position.y > 2);
