@@ -83,7 +83,6 @@ namespace UnityEngine {
 		public void SetBool(string name, bool value) { values[name] = value; }
 		public void SetInteger(string name, int value) { values[name] = value; }
 		public bool GetBool(string name) { return values.TryGetValue(name, out object v) && (bool)v; }
-		public int GetInteger(string name) { return values.TryGetValue(name, out object v) ? (int)v : 0; }
 	}
 
 	/// <summary>A perspective view, field of view 60, of the screen size in Screen.</summary>
