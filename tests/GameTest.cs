@@ -10,14 +10,14 @@ using Xunit;
 /// <summary>An empty scene and a fresh profile in a temporary data folder for each test.</summary>
 public abstract class GameTest {
 	static readonly string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-	protected static string SaveFile { get { return Path.Combine(folder, "agentdodge.own"); } }
+	protected static string SaveFile { get { return Path.Combine(Application.persistentDataPath, "agentdodge.own"); } }
 	internal static PersonalManager Profile { get { return PersonalManager.Instance; } }
 
 	protected GameTest() {
 		Application.persistentDataPath = folder;
 		Host.Clear();
 		AudioSource.lastPlayed = null;
-		File.Delete(Path.Combine(Application.persistentDataPath, "agentdodge.own"));
+		File.Delete(SaveFile);
 		Reload();
 		Profile.Lang = "en";
 	}
