@@ -256,7 +256,7 @@ public class DisguisePage : MonoBehaviour {
 		if (Mathf.Abs(vx)>0) {
 			Move(vx);
 
-			vx-=5f*Time.deltaTime;
+			vx-=Mathf.Sign(vx)*5f*Time.deltaTime;
 			Vector3 curPos = transform.localPosition;
 
 			if (curPos.x == batasUjung - 1 || curPos.x == 1) {

@@ -292,7 +292,9 @@ public class EngineKarakter : MonoBehaviour {
 	public void TryNearMiss(){
 		// Restarts slow motion. If it is already slowed, the saved scale is reused so the 0.5 is
 		// not stored as the normal speed.
-		StopCoroutine ("SloMo");
+		if (sloMo != null) {
+			StopCoroutine (sloMo);
+		}
 
 		float lastCur;
 		if (Time.timeScale < 1) {
@@ -301,7 +303,7 @@ public class EngineKarakter : MonoBehaviour {
 			lastCur = Time.timeScale;
 		}
 		
-		StartCoroutine (SloMo (lastCur));
+		sloMo = StartCoroutine (SloMo (lastCur));
 	}
 
 	public void TryAddNearMiss(){
@@ -315,14 +317,14 @@ public class EngineKarakter : MonoBehaviour {
 			posTambah.anchoredPosition = newAnchor;
 			
 			StopCoroutine ("KeluarinTextNearMiss");
-			StartCoroutine(KeluarinTextNearMiss ());
+			StartCoroutine("KeluarinTextNearMiss");
 			
 			textTambahNearMiss.SetActive(true);
 			posTambah = textTambahNearMiss.GetComponent<RectTransform>();
 			posTambah.anchoredPosition = newAnchor;
 
 			StopCoroutine ("KeluarinTextTambahNearMiss");
-			StartCoroutine(KeluarinTextTambahNearMiss ());
+			StartCoroutine("KeluarinTextTambahNearMiss");
 			totalNearMiss += 1;
 		}
 	}
@@ -392,6 +394,7 @@ public class EngineKarakter : MonoBehaviour {
 	/// Time scale to restore after slow motion; TryNearMiss reads it while already slowed.
 	/// </summary>
 	float curTimeScale;
+	Coroutine sloMo;
 	IEnumerator SloMo(float curTimeScale){
 		this.curTimeScale = curTimeScale;
 		Time.timeScale = 0.5f;
@@ -606,11 +609,11 @@ public class EngineKarakter : MonoBehaviour {
 				nKoin += 1;
 				
 				StopCoroutine ("AnimateTambah2");
-				StartCoroutine (AnimateTambah2 ());
+				StartCoroutine ("AnimateTambah2");
 			}
 			
 			StopCoroutine ("AnimateTambah");
-			StartCoroutine (AnimateTambah ());
+			StartCoroutine ("AnimateTambah");
 			
 			scoreDalemGame.text = "" + ((nKoin*3) + totalJump + (totalNearMiss * 5));
 			uangDalemGame.text = "" + (PersonalManager.Instance.TotalKoin + nKoin + (totalNearMiss*5)) + "g";

@@ -27,8 +27,8 @@ public class ObstacleEngine : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets state, timer and speed on every launch, because the same object is reused after
-	/// OnEnd.
+	/// Resets state, timer, speed and bob direction on every launch, because the same object is
+	/// reused after OnEnd.
 	/// </summary>
 	public virtual void DoStart(Vector3 newPos, Vector3 rotation) {
 		this.gameObject.SetActive(true);
@@ -36,6 +36,7 @@ public class ObstacleEngine : MonoBehaviour {
 		this.time = 1.5f;
 		this.transform.position = newPos;
 		v = 30;
+		vNudge = 1;
 		this.transform.localEulerAngles = rotation;
 	}
 	

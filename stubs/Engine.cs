@@ -76,6 +76,9 @@ namespace UnityEngine {
 		}
 	}
 
+	public class Coroutine {
+	}
+
 	public class WaitForSeconds {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }

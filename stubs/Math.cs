@@ -98,6 +98,7 @@ namespace UnityEngine {
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		public static float Sign(float f) { return f >= 0 ? 1f : -1f; }
 	}
 
 	public static class Random {

@@ -141,8 +141,8 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		public void StartCoroutine(IEnumerator routine) {
-			Host.StartCoroutine(this, routine, null);
+		public Coroutine StartCoroutine(IEnumerator routine) {
+			return Host.StartCoroutine(this, routine, null);
 		}
 
 		public void StartCoroutine(string methodName) {
@@ -152,6 +152,10 @@ namespace UnityEngine {
 		/// <summary>As in Unity, stops only coroutines that were started by this name.</summary>
 		public void StopCoroutine(string methodName) {
 			Host.routines.RemoveAll(r => r.owner == this && r.name == methodName);
+		}
+
+		public void StopCoroutine(Coroutine routine) {
+			Host.routines.Remove((Host.Routine)routine);
 		}
 	}
 

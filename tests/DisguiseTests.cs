@@ -82,6 +82,21 @@ public class DisguiseTests : GameTest {
 	}
 
 	[Fact]
+	public void AFlingSlowsTheSameEitherWay() {
+		DisguisePage page = Page();
+		page.setPosition(21, false, false);
+		Drag(400, 540, 500, 380);
+		float lepas = X(page);
+		Host.Frame(3);
+		float kiri = lepas - X(page);
+		page.setPosition(21, false, false);
+		Drag(400, 540, 580, 700);
+		lepas = X(page);
+		Host.Frame(3);
+		Assert.Equal(kiri, X(page) - lepas, 3);
+	}
+
+	[Fact]
 	public void ATouchOutsideTheBandDoesNotScroll() {
 		DisguisePage page = Page();
 		Drag(100, 540, 140, 140);
