@@ -97,7 +97,7 @@ public class EngineKarakter : MonoBehaviour {
 		// Model prefabs need this fixed local rotation to face the same way as the controller.
 		prefabInstance.transform.localEulerAngles = new Vector3 (270, 180, 0);
 
-		particleManager.load(PersonalManager.Instance.ConstructParticlePathCurUser(), PersonalManager.Instance.PartilceOffsetCurUser);
+		particleManager.load(PersonalManager.Instance.ConstructParticlePathCurUser(), PersonalManager.Instance.ParticleOffsetCurUser);
 	}
 
 	/// <summary>

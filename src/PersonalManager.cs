@@ -497,9 +497,9 @@ internal sealed class PersonalManager {
 		string path = "Character/" + GetTheme (id, spesial) + "/" ;
 		
 		if (spesial) {
-            return path + System.String.Empty + charDataSpecial [id].name;
+            return path + charDataSpecial [id].name;
 		} else {
-            return path + System.String.Empty + charDataNormal [id].name;
+            return path + charDataNormal [id].name;
 		}
 	}
 
@@ -507,13 +507,13 @@ internal sealed class PersonalManager {
         string path = "Character/Particle/";
 		
 		if (IsSpesialChar) {
-			return path + System.String.Empty + charDataSpecial [CharUsed].particleName;
+			return path + charDataSpecial [CharUsed].particleName;
 		} else {
-			return path + System.String.Empty + charDataNormal [CharUsed].particleName;
+			return path + charDataNormal [CharUsed].particleName;
 		}
     }
 
-    public Vector3 PartilceOffsetCurUser { get { 
+    public Vector3 ParticleOffsetCurUser { get { 
         if (IsSpesialChar) {
 			return charDataSpecial [CharUsed].offset;
 		} else {
