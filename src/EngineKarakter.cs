@@ -584,12 +584,10 @@ public class EngineKarakter : MonoBehaviour {
 	public void AddPoint(int tipe, bool playEfek = true){
 		if (playEfek) {
 			if (tipe == 2) {
-				Vector3 temp = transform.position;
-				partikelEfekKoin2.transform.position = temp;
+				partikelEfekKoin2.transform.position = transform.position;
 				partikelEfekKoin2.Play ();
 			} else {
-				Vector3 temp = transform.position;
-				partikelEfekKoin.transform.position = temp;
+				partikelEfekKoin.transform.position = transform.position;
 				partikelEfekKoin.Play ();
 			}
 		}

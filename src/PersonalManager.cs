@@ -549,11 +549,10 @@ internal sealed class PersonalManager {
 
     public void SaveData()
     {
-        PersonalData d = this.data;
         using (System.IO.MemoryStream memStream = new System.IO.MemoryStream())
         {
             System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(typeof(PersonalData));
-            s.Serialize(memStream, d);
+            s.Serialize(memStream, this.data);
             // The XML is stored as base64 text; Load expects that exact format.
             string serializedInput = System.Convert.ToBase64String(memStream.ToArray());
             
@@ -577,8 +576,7 @@ internal sealed class PersonalManager {
             using (System.IO.MemoryStream memStream = new System.IO.MemoryStream(serializedInput))
             {
                 System.Xml.Serialization.XmlSerializer s2 = new System.Xml.Serialization.XmlSerializer(typeof(PersonalData));
-                PersonalData d = (PersonalData)s2.Deserialize(memStream);
-                return d;
+                return (PersonalData)s2.Deserialize(memStream);
             }
             
         }
